@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class DropOnGround : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+
+	void Update ()
+	{
+	}
+
+	public void OnCollsionEnter(Collision other)
+	{
+		if (other.collider.tag == "Ground")
+		{
+			Debug.Log("failed");
+			// Any collision with a collider tagged "Ground" ends the level as failed.
+			GameManager.LevelFailed();
+			
+		}
+	}
+
+
+}
