@@ -10,7 +10,7 @@ public class DropOnGround : MonoBehaviour
 	{
 	}
 
-	public void OnCollsionEnter(Collision other)
+	public void OnCollisionEnter(Collision other)
 	{
 		if (other.collider.tag == "Ground")
 		{
