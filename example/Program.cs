@@ -49,7 +49,7 @@ static void PrintSetUp(GameManager level)
     Console.WriteLine("level " + PlayerPrefs.GetInt("Level") + ": driving " + driven.name + ", engine running " + driven.GetComponent<RCCCarControllerV2>().engineRunning
         + ", camera follows " + Camera.main.GetComponent<RCCCarCamera>().target.name);
     Console.WriteLine("truck at " + level.vehicles[0].transform.position + ", parking shown " + string.Join(", ", level.parking.Where(p => p.activeSelf).Select(p => p.name))
-        + ", Parking 1 at " + level.parking[1].transform.position);
+        + ", at " + level.parking.First(p => p.activeSelf).transform.position);
     Console.WriteLine("minimap follows " + level.minimapScript.m_Target.name + ", marker on " + level.GetComponent<bl_MiniMapItem>().Target.name
         + ", arrow shown " + level.arrow.activeSelf + ", ramp down " + Scenes.Find("PhattyDown").activeSelf);
 }

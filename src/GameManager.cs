@@ -251,8 +251,8 @@ public class GameManager : MonoBehaviour
         parking[parkingIndex].SetActive(true);
 
         //  Parking spawn
-        parking[1].transform.position = parkingSpawnPoints[parkingSpawnPointIndex].position;
-        parking[1].transform.rotation = parkingSpawnPoints[parkingSpawnPointIndex].rotation;
+        parking[parkingIndex].transform.position = parkingSpawnPoints[parkingSpawnPointIndex].position;
+        parking[parkingIndex].transform.rotation = parkingSpawnPoints[parkingSpawnPointIndex].rotation;
         // Any vehicle other than vehicles[0] takes the trailer down.
         if (vehicleIndex != 0)
             TrailerPhattyUpDownController.PhhattyDown();

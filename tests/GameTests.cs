@@ -90,7 +90,7 @@ public class GameTests
         Assert.False(Controller(level.vehicles[0]).canControl);
         Assert.Same(level.vehicles[1].transform, Camera.main.GetComponent<RCCCarCamera>().target);
         Assert.Equal(level.truckSpawnPoint.GetChild(1).position, level.vehicles[0].transform.position);
-        Assert.Equal(level.parkingSpawnPoint.GetChild(1).position, level.parking[1].transform.position);
+        Assert.Equal(level.parkingSpawnPoint.GetChild(1).position, level.parking[0].transform.position);
         Assert.True(level.parking[0].activeSelf);
         Assert.False(level.arrow.activeSelf);
         Assert.True(Scenes.Find("PhattyDown").activeSelf);
