@@ -255,7 +255,7 @@ public class GameManager : MonoBehaviour
         parking[parkingIndex].transform.rotation = parkingSpawnPoints[parkingSpawnPointIndex].rotation;
         // Any vehicle other than vehicles[0] takes the trailer down.
         if (vehicleIndex != 0)
-            TrailerPhattyUpDownController.PhhattyDown();
+            TrailerPhattyUpDownController.PhattyDown();
 
         // The minimap marker points at the active parking spot, and the minimap follows the driven
         // vehicle.

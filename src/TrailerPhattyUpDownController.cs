@@ -13,7 +13,7 @@ public class TrailerPhattyUpDownController : MonoBehaviour
     }
 
     //  Lower the trailer ramp
-    public static void PhhattyDown()
+    public static void PhattyDown()
     {
         instance.phattyUp.SetActive(false);
         instance.phattyDown.SetActive(true);
